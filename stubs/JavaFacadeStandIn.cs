@@ -2,7 +2,7 @@
 // machines lack: it answers every method that AndroidPlayer calls, keeps the state of each native
 // texture ID and replies in JSON through the proxy's OnResponse. A load is SUCCESS when the file
 // exists (a relative path under the StreamingAssets folder, an absolute one as it is); every
-// movie has the length the stand-in was given.
+// movie that loads has the length the stand-in was given.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -49,7 +49,7 @@ namespace RalneRia.MovieTexture.Stubs
 			switch (methodName_)
 			{
 				case "LoadAsync":
-					_Load(nativeTextureID, movie, Path.Combine(_streamingAssetsPath, (String)args_[1]));
+					_Load(nativeTextureID, movie, Path.Join(_streamingAssetsPath, (String)args_[1]));
 					break;
 				case "LoadAsyncAtAbsolutePath":
 					_Load(nativeTextureID, movie, (String)args_[1]);
@@ -104,7 +104,7 @@ namespace RalneRia.MovieTexture.Stubs
 		private void _Load(Int32 nativeTextureID_, StandInMovie movie_, String path_)
 		{
 			var result = File.Exists(path_) ? AndroidDefine.ResultType.SUCCESS : AndroidDefine.ResultType.FAILED_FILE_NOT_EXIST;
-			movie_.Load(_durationMS, () => _Reply(new { MethodIDType = AndroidDefine.MethodIDType.AU_RESPONSE_LOAD_ASYNC, NativeTextureID = nativeTextureID_, Result = result, ResultDescription = path_ }));
+			movie_.Load(result == AndroidDefine.ResultType.SUCCESS ? _durationMS : 0, () => _Reply(new { MethodIDType = AndroidDefine.MethodIDType.AU_RESPONSE_LOAD_ASYNC, NativeTextureID = nativeTextureID_, Result = result, ResultDescription = path_ }));
 		}
 
 		/// <summary>
