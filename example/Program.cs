@@ -34,7 +34,8 @@ namespace RalneRia.MovieTexture.Example
 		{
 			Application.platform = args_[0] == "android" ? RuntimePlatform.Android : RuntimePlatform.LinuxEditor;
 			var streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-			var component = new ExampleMovieTextureComponent(new JavaFacadeStandIn(streamingAssetsPath, DURATION_MS), null);
+			var editorMovieTextureProxy = new EditorMovieTextureProxyStandIn(DURATION_MS);
+			var component = new ExampleMovieTextureComponent(new JavaFacadeStandIn(streamingAssetsPath, DURATION_MS), editorMovieTextureProxy);
 			component.targetMaterial = new Material();
 			component.targetMaterial.mainTexture = new Texture2D(256, 256, TextureFormat.RGBA32, false);
 			component.SendMessage("Awake");
@@ -44,6 +45,7 @@ namespace RalneRia.MovieTexture.Example
 			Action nextFrame = () =>
 			{
 				component.SendMessage("Update");
+				editorMovieTextureProxy.Update();
 				Console.WriteLine("frame {0}: {1} / {2} ms, playing {3}, paused {4}", ++frame, component.GetCurrentTimeMS(), component.GetDurationTimeMS(), component.IsPlaying(), component.IsPaused());
 			};
 			AbstractMovieTextureComponent.DelegateOnLoadCompleted printLoad = (nativeTextureID_, resultType_, resultDescription_) =>

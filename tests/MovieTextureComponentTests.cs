@@ -18,6 +18,7 @@ namespace RalneRia.MovieTexture.Tests
 		private const Int32 FRAME_MS = StandInMovie.FRAME_MS;
 		private readonly String _movie = Path.GetTempFileName();
 		private readonly JavaFacadeStandIn _javaObject = new JavaFacadeStandIn(Path.GetTempPath(), 2 * FRAME_MS);
+		private readonly EditorMovieTextureProxyStandIn _editorMovieTextureProxy = new EditorMovieTextureProxyStandIn(2 * FRAME_MS);
 		private readonly Texture _originalTexture = new Texture2D(4, 4, TextureFormat.RGBA32, false);
 		private readonly List<String> _replies = new List<String>();
 		private ExampleMovieTextureComponent _component;
@@ -25,7 +26,7 @@ namespace RalneRia.MovieTexture.Tests
 		private Int32 _Awake(RuntimePlatform platform_)
 		{
 			Application.platform = platform_;
-			_component = new ExampleMovieTextureComponent(_javaObject, null);
+			_component = new ExampleMovieTextureComponent(_javaObject, _editorMovieTextureProxy);
 			_component.targetMaterial = new Material();
 			_component.targetMaterial.mainTexture = _originalTexture;
 			_component.SendMessage("Awake");
@@ -134,6 +135,20 @@ namespace RalneRia.MovieTexture.Tests
 			Assert.Equal(0, _component.GetCurrentTimeMS());
 			Assert.True(_component.IsPlaying());
 			Assert.Equal(new[] { "SUCCESS " + _movie }, _replies);
+		}
+
+		[Fact]
+		public void InTheEditorTheOriginalTextureLoadsAndPlaysThroughTheProxy()
+		{
+			_Awake(RuntimePlatform.LinuxEditor);
+			Assert.Same(_originalTexture, _component.targetMaterial.mainTexture);
+
+			_component.LoadAsync(Path.GetFileName(_movie), _OnLoadCompleted);
+			_editorMovieTextureProxy.Update();
+			_component.Play(_OnPlayCompleted);
+			Assert.True(_component.IsPlaying());
+			_component.Stop();
+			Assert.Equal(new[] { "SUCCESS bound", "STOPPED" }, _replies);
 		}
 	}
 }
