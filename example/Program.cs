@@ -32,6 +32,7 @@ namespace RalneRia.MovieTexture.Example
 
 		private static void Main(String[] args_)
 		{
+			DLog.enableLog = true;
 			Application.platform = args_[0] == "android" ? RuntimePlatform.Android : RuntimePlatform.LinuxEditor;
 			var streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 			var editorMovieTextureProxy = new EditorMovieTextureProxyStandIn(DURATION_MS);

@@ -86,6 +86,7 @@ namespace RalneRia.MovieTexture
 			}
 		}
 
-		public static bool enableLog { get { return _enableLog; } }
+		public static bool enableLog { get { return _enableLog; } set { _enableLog = value; } }
+		public static Action<LogType,string> delegateLog { get { return _delegateLog; } set { _delegateLog = value; } }
 	}
 }

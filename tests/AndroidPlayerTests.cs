@@ -58,12 +58,16 @@ namespace RalneRia.MovieTexture.Tests
 		}
 
 		[Fact]
-		public void TextThatIsNotJsonReachesNoCallback()
+		public void TextThatIsNotJsonReachesNoCallbackAndIsLoggedAsAnError()
 		{
+			var errors = new List<String>();
+			DLog.enableLog = true;
+			DLog.delegateLog = (logType_, log_) => errors.Add(logType_ == LogType.Error ? log_ : null);
 			_player.LoadAsync(ID, _movie, _OnLoadCompleted);
 			RalneRiaMovieTextureJavaProxy.Instance().OnResponse("not JSON");
 
 			Assert.Empty(_loadResults);
+			Assert.Contains("_HandleOnResponse JSON INVALID : not JSON", errors);
 		}
 
 		[Fact]
