@@ -13,8 +13,8 @@ namespace RalneRia.MovieTexture
 	internal class AndroidPlayer : AbstractPlayer
 	{
 		/// <summary>
-		/// Holds one pending callback per ID. An entry is removed only when its reply has been
-		/// handled.
+		/// Holds one pending callback per ID. An entry is removed when its reply arrives, before
+		/// its callback runs.
 		/// </summary>
 		private Dictionary<Int32, DelegateOnLoadCompleted> _loadCompletedDelegateDic = new Dictionary<int, DelegateOnLoadCompleted>();
 		private Dictionary<Int32, DelegateOnPlayCompleted> _playCompletedDelegateDic = new Dictionary<int, DelegateOnPlayCompleted>();
@@ -256,11 +256,10 @@ namespace RalneRia.MovieTexture
 						DelegateOnLoadCompleted loadCompletedDelegate = null;
 						if (_loadCompletedDelegateDic.TryGetValue(nativeTextureID,out loadCompletedDelegate))
 						{
-							// The entry is removed only after the callback returns. If the
-							// callback throws, the entry stays. If the callback starts another
-							// load on the same ID, Add throws.
-							loadCompletedDelegate(nativeTextureID, movieTextureResult, resultDescription);
+							// The entry is removed before the callback runs, so the callback may
+							// start another load on the same ID.
 							_loadCompletedDelegateDic.Remove(nativeTextureID);
+							loadCompletedDelegate(nativeTextureID, movieTextureResult, resultDescription);
 						}
 						break;
 					}
@@ -275,8 +274,8 @@ namespace RalneRia.MovieTexture
 						{
 							// Same order as the load reply. CompletedType is passed on as a raw
 							// integer.
-							playCompletedDelegate(nativeTextureID, completedType);
 							_playCompletedDelegateDic.Remove(nativeTextureID);
+							playCompletedDelegate(nativeTextureID, completedType);
 						}
 						break;
 					}

@@ -52,8 +52,8 @@ namespace RalneRia.MovieTexture
 		}
 
 		/// <summary>
-		/// The entry is removed after the callback, so a load on the same ID started from inside
-		/// the callback throws on Add.
+		/// The entry is removed before the callback, so the callback may start another load on the
+		/// same ID.
 		/// </summary>
 		private void _HandleOnLoadCompleted(Int32 nativeTextureID_, AbstractMovieTextureComponent.ResultType resultType_,String description_)
 		{
@@ -61,8 +61,8 @@ namespace RalneRia.MovieTexture
 			DelegateOnLoadCompleted loadCompletedDelegate = null;
 			if (_loadCompletedDelegateDic.TryGetValue(nativeTextureID_,out loadCompletedDelegate))
 			{
-				loadCompletedDelegate(nativeTextureID_,resultType_,description_);
 				_loadCompletedDelegateDic.Remove(nativeTextureID_);
+				loadCompletedDelegate(nativeTextureID_,resultType_,description_);
 			}
 		}
 
@@ -87,8 +87,8 @@ namespace RalneRia.MovieTexture
 			{
 				// The enum is cast to Int32 to fit DelegateOnPlayCompleted, matching the integer
 				// CompletedType on the Android path.
-				playCompletedDelegate(nativeTexutreID_, (Int32)playCompletedType_);
 				_playCompletedDelegateDic.Remove(nativeTexutreID_);
+				playCompletedDelegate(nativeTexutreID_, (Int32)playCompletedType_);
 			}
 		}
 

@@ -49,6 +49,33 @@ namespace RalneRia.MovieTexture.Tests
 		}
 
 		[Fact]
+		public void ACallbackCanStartTheNextLoadOrPlayOnItsOwnID()
+		{
+			var completedTypes = new List<Int32>();
+			AbstractPlayer.DelegateOnPlayCompleted playAgain = null;
+			playAgain = (nativeTextureID_, completedType_) =>
+			{
+				completedTypes.Add(completedType_);
+				if (completedTypes.Count == 1)
+				{
+					_player.Play(ID, playAgain);
+				}
+			};
+			_player.LoadAsync(ID, _movie, (nativeTextureID_, resultType_, resultDescription_) =>
+			{
+				_OnLoadCompleted(nativeTextureID_, resultType_, resultDescription_);
+				_player.LoadAsync(ID, "missing.mp4", _OnLoadCompleted);
+			});
+			_player.RenderObject(ID);
+			_player.Play(ID, playAgain);
+			_player.RenderObject(ID);
+			_player.RenderObject(ID);
+
+			Assert.Equal(new[] { ResultType.SUCCESS, ResultType.FAILED_FILE_NOT_EXIST }, _loadResults);
+			Assert.Equal(2, completedTypes.Count);
+		}
+
+		[Fact]
 		public void AnUnlistedResultCodeIsReportedAsFailedException()
 		{
 			_player.LoadAsync(ID, _movie, _OnLoadCompleted);

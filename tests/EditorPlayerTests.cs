@@ -42,5 +42,36 @@ namespace RalneRia.MovieTexture.Tests
 
 			Assert.Empty(_loadResults);
 		}
+
+		[Fact]
+		public void ACallbackCanStartTheNextLoadOrPlayOnItsOwnID()
+		{
+			var completedTypes = new List<Int32>();
+			AbstractPlayer.DelegateOnPlayCompleted playAgain = null;
+			playAgain = (nativeTextureID_, completedType_) =>
+			{
+				completedTypes.Add(completedType_);
+				if (completedTypes.Count == 1)
+				{
+					_player.Play(ID, playAgain);
+				}
+			};
+			var editorMovieTextureProxy = new EditorMovieTextureProxyStandIn(100);
+			_player.Initialize(null, editorMovieTextureProxy);
+			_player.BindRenderTarget(ID, null, null);
+			_player.LoadAsync(ID, "movie.mp4", (nativeTextureID_, resultType_, resultDescription_) =>
+			{
+				_OnLoadCompleted(nativeTextureID_, resultType_, resultDescription_);
+				_player.LoadAsync(ID, "movie.mp4", _OnLoadCompleted);
+			});
+			editorMovieTextureProxy.Update();
+			editorMovieTextureProxy.Update();
+			_player.Play(ID, playAgain);
+			_player.Stop(ID);
+			_player.Stop(ID);
+
+			Assert.Equal(new[] { ResultType.SUCCESS, ResultType.SUCCESS }, _loadResults);
+			Assert.Equal(2, completedTypes.Count);
+		}
 	}
 }
