@@ -52,15 +52,7 @@ namespace RalneRia.MovieTexture.Tests
 		public void ACallbackCanStartTheNextLoadOrPlayOnItsOwnID()
 		{
 			var completedTypes = new List<Int32>();
-			AbstractPlayer.DelegateOnPlayCompleted playAgain = null;
-			playAgain = (nativeTextureID_, completedType_) =>
-			{
-				completedTypes.Add(completedType_);
-				if (completedTypes.Count == 1)
-				{
-					_player.Play(ID, playAgain);
-				}
-			};
+			var playAgain = PlayerCallbacks.PlayAgainOnce(_player, ID, completedTypes);
 			_player.LoadAsync(ID, _movie, (nativeTextureID_, resultType_, resultDescription_) =>
 			{
 				_OnLoadCompleted(nativeTextureID_, resultType_, resultDescription_);

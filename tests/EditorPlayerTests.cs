@@ -47,15 +47,7 @@ namespace RalneRia.MovieTexture.Tests
 		public void ACallbackCanStartTheNextLoadOrPlayOnItsOwnID()
 		{
 			var completedTypes = new List<Int32>();
-			AbstractPlayer.DelegateOnPlayCompleted playAgain = null;
-			playAgain = (nativeTextureID_, completedType_) =>
-			{
-				completedTypes.Add(completedType_);
-				if (completedTypes.Count == 1)
-				{
-					_player.Play(ID, playAgain);
-				}
-			};
+			var playAgain = PlayerCallbacks.PlayAgainOnce(_player, ID, completedTypes);
 			var editorMovieTextureProxy = new EditorMovieTextureProxyStandIn(100);
 			_player.Initialize(null, editorMovieTextureProxy);
 			_player.BindRenderTarget(ID, null, null);
