@@ -11,7 +11,7 @@ using ResultType = RalneRia.MovieTexture.AbstractMovieTextureComponent.ResultTyp
 namespace RalneRia.MovieTexture.Tests
 {
 	/// <summary>
-	/// Job 11: the Java side's replies, through AndroidPlayer, the proxy and the Java side's stand-in.
+	/// The Java side's replies, through AndroidPlayer, the proxy and the Java side's stand-in.
 	/// </summary>
 	public class AndroidPlayerTests
 	{

@@ -7,7 +7,7 @@ using Xunit;
 namespace RalneRia.MovieTexture.Tests
 {
 	/// <summary>
-	/// Job 12: logging.
+	/// Logging.
 	/// </summary>
 	public class DLogTests
 	{

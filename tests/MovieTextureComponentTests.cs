@@ -11,7 +11,7 @@ using ResultType = RalneRia.MovieTexture.AbstractMovieTextureComponent.ResultTyp
 namespace RalneRia.MovieTexture.Tests
 {
 	/// <summary>
-	/// Jobs 1 to 10 through the component, started as the example's subclass.
+	/// The component's start and public calls, through the example's subclass.
 	/// </summary>
 	public class MovieTextureComponentTests : IDisposable
 	{
