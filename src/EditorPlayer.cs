@@ -80,15 +80,15 @@ namespace RalneRia.MovieTexture
 			}
 		}
 
-		private void _HandleOnPlayCompleted(Int32 nativeTexutreID_, AbstractMovieTextureComponent.CompletedType playCompletedType_)
+		private void _HandleOnPlayCompleted(Int32 nativeTextureID_, AbstractMovieTextureComponent.CompletedType playCompletedType_)
 		{
 			DelegateOnPlayCompleted playCompletedDelegate = null;
-			if (_playCompletedDelegateDic.TryGetValue(nativeTexutreID_, out playCompletedDelegate))
+			if (_playCompletedDelegateDic.TryGetValue(nativeTextureID_, out playCompletedDelegate))
 			{
 				// The enum is cast to Int32 to fit DelegateOnPlayCompleted, matching the integer
 				// CompletedType on the Android path.
-				_playCompletedDelegateDic.Remove(nativeTexutreID_);
-				playCompletedDelegate(nativeTexutreID_, (Int32)playCompletedType_);
+				_playCompletedDelegateDic.Remove(nativeTextureID_);
+				playCompletedDelegate(nativeTextureID_, (Int32)playCompletedType_);
 			}
 		}
 
