@@ -233,25 +233,25 @@ namespace RalneRia.MovieTexture
 		{
 			try
 			{
-				var saveDataJsonObject = JSON.Parse(jsonString_);
-				if (null == saveDataJsonObject)
+				var responseJsonObject = JSON.Parse(jsonString_);
+				if (null == responseJsonObject)
 				{
 					DLog.Error(string.Format("_HandleOnResponse JSON INVALID : {0}",jsonString_));
 					return;
 				}
 
-				var methodIDType = (AndroidDefine.MethodIDType)saveDataJsonObject["MethodIDType"].AsInt;
+				var methodIDType = (AndroidDefine.MethodIDType)responseJsonObject["MethodIDType"].AsInt;
 				DLog.Log(string.Format("AndroidPlayer::_HandleOnResponse {0}",methodIDType.ToString()));
 
 				switch (methodIDType)
 				{
 					case AndroidDefine.MethodIDType.AU_RESPONSE_LOAD_ASYNC:
 					{
-						var nativeTextureID = saveDataJsonObject["NativeTextureID"].AsInt;
-						var androidResult = (AndroidDefine.ResultType)saveDataJsonObject["Result"].AsInt;
+						var nativeTextureID = responseJsonObject["NativeTextureID"].AsInt;
+						var androidResult = (AndroidDefine.ResultType)responseJsonObject["Result"].AsInt;
 						// Result codes that are not listed map to FAILED_EXCEPTION.
 						AbstractMovieTextureComponent.ResultType movieTextureResult = _AndroidResultToMovieTextureResult(androidResult);
-						string resultDescription = saveDataJsonObject["ResultDescription"];
+						string resultDescription = responseJsonObject["ResultDescription"];
 
 						DelegateOnLoadCompleted loadCompletedDelegate = null;
 						if (_loadCompletedDelegateDic.TryGetValue(nativeTextureID,out loadCompletedDelegate))
@@ -266,8 +266,8 @@ namespace RalneRia.MovieTexture
 
 					case AndroidDefine.MethodIDType.AU_PLAY_COMPLETED :
 					{
-						var nativeTextureID = saveDataJsonObject["NativeTextureID"].AsInt;
-						var completedType = saveDataJsonObject["CompletedType"].AsInt;
+						var nativeTextureID = responseJsonObject["NativeTextureID"].AsInt;
+						var completedType = responseJsonObject["CompletedType"].AsInt;
 
 						DelegateOnPlayCompleted playCompletedDelegate = null;
 						if (_playCompletedDelegateDic.TryGetValue(nativeTextureID, out playCompletedDelegate))
