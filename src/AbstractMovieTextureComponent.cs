@@ -44,7 +44,7 @@ namespace RalneRia.MovieTexture
 			DLog.Log(string.Format("AbstractMovieTextureComponent::Awake(platform:{0})",Application.platform));
 			if (_player == null)
 			{
-				_player = Application.platform == RuntimePlatform.Android ? (AbstractPlayer)new AndroidPlayer() : new EditorPlayer();
+				_player = Application.platform == RuntimePlatform.Android ? new AndroidPlayer() : new EditorPlayer();
 				_player.Initialize(javaObject, editorMovieTextureProxy);
 			}
 			targetMaterial.mainTexture = _player.CreateTexture(targetMaterial.mainTexture, width, height);
